@@ -133,6 +133,18 @@ namespace torneTec.DMAPort.Internal
         #region Dispose Codes
 
         /// <summary>
+        /// Releases the native state of the port and leaves its pointers null, as the constructor
+        /// does. A second call finds them null and does nothing.
+        /// </summary>
+        private unsafe void DisposeUnmanagedResources()
+        {
+            Application = null;
+            applConfig = null;
+            m_pClibAccessMng = null;
+            m_ppClibPfmAccess = null;
+        }
+
+        /// <summary>
         /// This attribute lets corrupted-state exceptions raised while native resources are
         /// released reach handlers in this method.
         /// </summary>

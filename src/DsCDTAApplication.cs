@@ -1,0 +1,10 @@
+using System.Runtime.CompilerServices;
+using Microsoft.VisualC;
+
+/// <summary>
+/// Opaque native application object. DMAPort only holds a pointer to it.
+/// </summary>
+[NativeCppClass, MiscellaneousBits(64), DebugInfoInPDB]
+internal struct DsCDTAApplication
+{
+}
