@@ -37,10 +37,6 @@ internal static class Module1
     internal unsafe static std.NativeBuffer* acq(std.NativeBuffer* _this, std.NativeBuffer* s, uint offset, uint count)
     {
         uint length = *(uint*)((byte*)s + 16);
-        if (offset > length)
-        {
-            throw new ArgumentOutOfRangeException("offset");
-        }
         // The characters are taken out first, so that s may be _this itself.
         string copy = new string(Characters(s), (int)offset, (int)Math.Min(count, length - offset));
         uint capacity = *(uint*)((byte*)_this + 20);
