@@ -15,7 +15,7 @@ namespace torneTec.DMAPort.Internal
             SCALEXIO,
             NO_TYPE
         }
-        private DMAPort.PlatformType platformType;
+        private PlatformType platformType;
         private bool bIsSCALEXIO;
         private bool bIsMP;
 
@@ -114,7 +114,7 @@ namespace torneTec.DMAPort.Internal
             {
                 // The message carries the requested identifier so the caller can see which name
                 // failed.
-                throw new DMAPortException((("DMAPort::BoardIndex : " + "Failed to find board index to the platform identifier / submodel name - ") + Identifier) + "\n");
+                throw new DMAPortException("DMAPort::BoardIndex : Failed to find board index to the platform identifier / submodel name - " + Identifier + "\n");
             }
 
         }
@@ -149,11 +149,11 @@ namespace torneTec.DMAPort.Internal
         /// released reach handlers in this method.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool h)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Both branches release unmanaged resources. The flag only decides whether
             // finalization is suppressed here.
-            if (true == h)
+            if (disposing)
             {
                 DisposeUnmanagedResources();
                 GC.SuppressFinalize(this);
