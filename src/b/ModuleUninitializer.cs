@@ -21,16 +21,16 @@ namespace b
         [SecuritySafeCritical]
         internal void AddHandler(EventHandler handler)
         {
-            bool flag = false;
+            bool lockTaken = false;
             // The constrained region makes sure the finally block runs, so the lock is released
             // even under asynchronous exceptions.
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
                 RuntimeHelpers.PrepareConstrainedRegions();
-                // The ref flag records whether the lock was really taken, so Exit is called only
+                // lockTaken records whether the lock was really taken, so Exit is called only
                 // in that case.
-                Monitor.Enter(@lock, ref flag);
+                Monitor.Enter(@lock, ref lockTaken);
                 // The handler is prepared now so that it does not need JIT compiling during
                 // unload.
                 RuntimeHelpers.PrepareDelegate(handler);
@@ -38,7 +38,7 @@ namespace b
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     Monitor.Exit(@lock);
                 }
@@ -58,14 +58,14 @@ namespace b
         [SecurityCritical, PrePrepareMethod]
         private void SingletonDomainUnload(object source, EventArgs arguments)
         {
-            bool flag = false;
+            bool lockTaken = false;
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
                 RuntimeHelpers.PrepareConstrainedRegions();
                 // Holding the lock blocks AddHandler from changing the stack while it is being
                 // enumerated.
-                Monitor.Enter(@lock, ref flag);
+                Monitor.Enter(@lock, ref lockTaken);
                 IEnumerator enumerator = GetEnumerator();
                 try
                 {
@@ -76,8 +76,7 @@ namespace b
                 }
                 finally
                 {
-                    IEnumerator @as = enumerator;
-                    IDisposable disposable = @as as IDisposable;
+                    IDisposable disposable = enumerator as IDisposable;
                     if (disposable != null)
                     {
                         disposable.Dispose();
@@ -86,7 +85,7 @@ namespace b
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     Monitor.Exit(@lock);
                 }
