@@ -25,8 +25,8 @@ namespace std
         [SpecialName]
         public unsafe static void InitializeFrom(NativeBuffer* _this, NativeBuffer* s)
         {
-            *(uint*)((IntPtr)_this + 20) = 7u;
-            *(uint*)((IntPtr)_this + 16) = 0u;
+            *(uint*)((byte*)_this + 20) = 7u;
+            *(uint*)((byte*)_this + 16) = 0u;
             *(short*)_this = 0;
             // The three fields are reset before the copy, so the buffer starts out as empty when
             // content from s is copied into it.
@@ -45,12 +45,12 @@ namespace std
         {
             // Storage is freed only when the value at offset 20 is 8 or more. After that, the
             // fields go back to the same empty state that InitializeFrom sets.
-            if (8u <= *(uint*)((IntPtr)_this + 20))
+            if (8u <= *(uint*)((byte*)_this + 20))
             {
                 Module1.delete(*(int*)_this);
             }
-            *(uint*)((IntPtr)_this + 20) = 7u;
-            *(uint*)((IntPtr)_this + 16) = 0u;
+            *(uint*)((byte*)_this + 20) = 7u;
+            *(uint*)((byte*)_this + 16) = 0u;
             *(short*)_this = 0;
         }
 
